@@ -113,4 +113,39 @@ public class GameTests
 
         Assert.Contains(" CodeRaider", Play.text(((SceneManagerMenu)host.behaviours[0]).nameObject));
     }
+
+    [Fact]
+    public void commandsQueuedAfterARunWaitForRunClick()
+    {
+        (Host host, var d) = Play.game(".%", ".%");
+        GameEngine engine = (GameEngine)host.behaviours[0];
+        (int row, int col) = Play.indiana(host);
+        Play.click(host, "attackUpClick", "attackDownClick", "runClick");
+        host.frame(2);
+        host.frame(2);
+        host.frame(0);
+
+        Play.click(host, "move" + d.name + "Click", "move" + d.name + "Click");
+        host.frame(5);
+        Assert.Equal("move" + d.name + "()\nmove" + d.name + "()\n", Play.text(engine.commandListObject));
+        Assert.Equal((row, col), Play.indiana(host));
+
+        Play.click(host, "runClick");
+        host.frame(2);
+        host.frame(2);
+        Assert.Equal((row + 2 * d.row, col + 2 * d.col), Play.indiana(host));
+    }
+
+    [Fact]
+    public void dynamiteBlastsTheWallBesideIntoAFloorThatIndianaCanStepOn()
+    {
+        (Host host, var d) = Play.game("#");
+        (int row, int col) = Play.indiana(host);
+        Play.click(host, "dynamiteClick", "move" + d.name + "Click", "runClick");
+
+        host.frame(2);
+        Assert.Equal('.', Play.at(host, row + d.row, col + d.col));
+        host.frame(2);
+        Assert.Equal((row + d.row, col + d.col), Play.indiana(host));
+    }
 }

@@ -398,6 +398,18 @@ public class GameEngine : MonoBehaviour
                             }
                         case ActionType.Dynamite:
                             {
+                                int[] rowOffset = { -1, 0, 1, 0 };
+                                int[] colOffset = { 0, 1, 0, -1 };
+                                for (int k = 0; k < 4; k++)
+                                {
+                                    int row = actualRow + rowOffset[k];
+                                    int col = actualCol + colOffset[k];
+                                    if (map[row, col] == CellType.WALLS)
+                                    {
+                                        map[row, col] = CellType.FREE;
+                                        grid[row - 1][col - 1].gameObject.GetComponent<SpriteRenderer>().sprite = normal;
+                                    }
+                                }
                                 break;
                             }
                     }
@@ -405,9 +417,10 @@ public class GameEngine : MonoBehaviour
                     i++;
                 }
             }
-            else if (i == actions.Count)
+            else
             {
                 clearClick();
+                ok = false;
             }
         }
     }
