@@ -23,13 +23,6 @@ string shown = null;
 Stopwatch clock = Stopwatch.StartNew();
 while (true)
 {
-    if (typed.TryTake(out string button))
-    {
-        if (button.Length > 0 && !host.click(button))
-        {
-            System.Console.WriteLine("unknown button: " + button);
-        }
-    }
     host.frame((float)clock.Elapsed.TotalSeconds);
     clock.Restart();
     string screen = host.screen();
@@ -41,6 +34,10 @@ while (true)
     if (host.ended || typed.IsCompleted)
     {
         break;
+    }
+    if (typed.TryTake(out string button) && button.Length > 0 && !host.click(button))
+    {
+        System.Console.WriteLine("unknown button: " + button);
     }
     Thread.Sleep(16);
 }
