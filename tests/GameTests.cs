@@ -11,6 +11,7 @@ public class GameTests
         Host host = Play.scene(1);
         CellType[,] map = (CellType[,])typeof(GameEngine).GetField("map", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host.behaviours[0]);
         string symbols = "I.%T^#|KS$E"; // in the order of CellType
+        string[] board = Play.board(host);
 
         for (int i = 0; i < 8; i++)
         {
@@ -19,18 +20,18 @@ public class GameTests
             {
                 expected += symbols[(int)map[i + 1, j + 1]];
             }
-            Assert.Equal(expected, Play.board(host)[i]);
+            Assert.Equal(expected, board[i]);
         }
     }
 
     [Fact]
     public void buttonsQueueAndListCommandsAndClearEmptiesThem()
     {
-        (Host host, var right) = Play.game(".%");
+        (Host host, var d) = Play.game(".%");
         GameEngine engine = (GameEngine)host.behaviours[0];
         (int, int) start = Play.indiana(host);
-        Play.click(host, "move" + right.name + "Click", "attackUpClick", "dynamiteClick");
-        Assert.Equal("move" + right.name + "()\nattackUp()\ndynamite()\n", Play.text(engine.commandListObject));
+        Play.click(host, "move" + d.name + "Click", "attackUpClick", "dynamiteClick");
+        Assert.Equal("move" + d.name + "()\nattackUp()\ndynamite()\n", Play.text(engine.commandListObject));
 
         Play.click(host, "clearClick", "runClick");
         host.frame(2);
