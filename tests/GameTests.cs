@@ -72,7 +72,7 @@ public class GameTests
     }
 
     [Fact]
-    public void theExitGivesTheBonusAndANewMapWhereAnAttackRemovesAnEnemyBeside()
+    public void theExitGivesTheBonusAndANewMapWhereAnAttackRemovesAnEnemyBesideEvenOnceSteppedOn()
     {
         for (int tries = 0; tries < 1000; tries++)
         {
@@ -86,10 +86,17 @@ public class GameTests
             var enemy = Play.toward(host, "SK");
             if (enemy != null)
             {
+                // stepping onto the enemy and back costs a life and leaves the enemy for the attack
                 (int row, int col) = Play.indiana(host);
-                Play.click(host, "attack" + enemy.Value.name + "Click", "runClick");
+                string name = enemy.Value.name, back = Play.directions[System.Array.IndexOf(Play.directions, enemy.Value) ^ 1].name;
+                Play.click(host, "move" + name + "Click", "move" + back + "Click", "attack" + name + "Click", "move" + name + "Click", "runClick");
+                host.frame(2);
+                host.frame(2);
                 host.frame(2);
                 Assert.Equal('.', Play.at(host, row + enemy.Value.row, col + enemy.Value.col));
+                host.frame(2);
+                Assert.Equal((row + enemy.Value.row, col + enemy.Value.col), Play.indiana(host));
+                Assert.Contains("hearts: 2", host.screen());
                 return;
             }
         }

@@ -39,6 +39,8 @@ public class GameEngine : MonoBehaviour
     public GameObject commandListObject;
     private Text commandList;
     private GameObject[,] objects;
+    // the enemy on Indiana's cell, kept out of objects[] while he stands there
+    private GameObject underIndiana;
     private Player player;
     public GameObject Heart1;
     public GameObject Heart2;
@@ -169,7 +171,10 @@ public class GameEngine : MonoBehaviour
                                         scoreText.text = player.getScore().ToString();
                                     }
                                     objects[actualRow, actualCol].transform.position = grid[row - 1][col - 1].gameObject.transform.position;
+                                    GameObject entered = objects[row, col];
                                     objects[row, col] = objects[actualRow, actualCol];
+                                    objects[actualRow, actualCol] = underIndiana;
+                                    underIndiana = entered;
                                     actualRow = row;
                                     actualCol = col;
 
@@ -214,7 +219,10 @@ public class GameEngine : MonoBehaviour
                                         scoreText.text = player.getScore().ToString();
                                     }
                                     objects[actualRow, actualCol].transform.position = grid[row - 1][col - 1].gameObject.transform.position;
+                                    GameObject entered = objects[row, col];
                                     objects[row, col] = objects[actualRow, actualCol];
+                                    objects[actualRow, actualCol] = underIndiana;
+                                    underIndiana = entered;
                                     actualRow = row;
                                     actualCol = col;
 
@@ -260,7 +268,10 @@ public class GameEngine : MonoBehaviour
                                         scoreText.text = player.getScore().ToString();
                                     }
                                     objects[actualRow, actualCol].transform.position = grid[row - 1][col - 1].gameObject.transform.position;
+                                    GameObject entered = objects[row, col];
                                     objects[row, col] = objects[actualRow, actualCol];
+                                    objects[actualRow, actualCol] = underIndiana;
+                                    underIndiana = entered;
                                     actualRow = row;
                                     actualCol = col;
 
@@ -305,7 +316,10 @@ public class GameEngine : MonoBehaviour
                                         scoreText.text = player.getScore().ToString();
                                     }
                                     objects[actualRow, actualCol].transform.position = grid[row - 1][col - 1].gameObject.transform.position;
+                                    GameObject entered = objects[row, col];
                                     objects[row, col] = objects[actualRow, actualCol];
+                                    objects[actualRow, actualCol] = underIndiana;
+                                    underIndiana = entered;
                                     actualRow = row;
                                     actualCol = col;
 
