@@ -20,16 +20,16 @@ public class MapRandomizer
     }
     private void randomizeByMinMax(CellType type, int minimum, int maximum)
     {
-        int rep = (Random.Range(minimum, maximum + 1));
+        int rep = Random.Range(minimum, maximum + 1);
         for (int i = 0; i < rep; i++)
         {
             int pos = Random.Range(0, gridPositions.Count);
             int current = gridPositions[pos];
             gridPositions.RemoveAt(pos);
-            int col = Static.mapColNumber;
-            int row = current % col != 0 ? (current / col) + 1 : current / col;
-            int grow = current % col != 0 ? current % col : col;
-            map[row, grow] = type;
+            int colNumber = Static.mapColNumber;
+            int row = current % colNumber != 0 ? (current / colNumber) + 1 : current / colNumber;
+            int col = current % colNumber != 0 ? current % colNumber : colNumber;
+            map[row, col] = type;
         }
     }
 
@@ -76,11 +76,10 @@ public class MapRandomizer
         randomizeByMinMax(CellType.SPIKES, 1, 3);
         randomizeByMinMax(CellType.TRAP, 1, 3);
         randomizeByMinMax(CellType.BROKEN, 1, 3);
-        CellType exit = CellType.EXIT;
-        int enemies = (int)(Mathf.Log(level, 2.0f));
+        int enemies = (int)Mathf.Log(level, 2.0f);
         randomizeByMinMax(CellType.ENEMY, enemies, enemies);
         randomizeByMinMax(CellType.ENEMY_SNAKE, enemies, enemies);
-        randomizeByMinMax(exit, 1, 1);
+        randomizeByMinMax(CellType.EXIT, 1, 1);
     }
 
     public CellType[,] getMap()
