@@ -34,7 +34,7 @@ public class GameEngine : MonoBehaviour
 
     private List<ActionType> actions;
     private int actualRow, actualCol;
-    private bool ok = false;
+    private bool running = false;
     private CellType[,] map;
     public GameObject commandListObject;
     private Text commandList;
@@ -45,7 +45,7 @@ public class GameEngine : MonoBehaviour
     public GameObject Heart1;
     public GameObject Heart2;
     public GameObject Heart3;
-    private int i = 0;
+    private int actionIndex = 0;
     float timeLeft = 2.0f;
     // Start is called before the first frame update
     void Start()
@@ -143,14 +143,14 @@ public class GameEngine : MonoBehaviour
     // Update is called once per frame
     private void Update()
     {
-        if (ok == true)
+        if (running)
         {
-            if (i < actions.Count)
+            if (actionIndex < actions.Count)
             {
                 timeLeft -= Time.deltaTime;
                 if (timeLeft <= 0f)
                 {
-                    switch (actions[i])
+                    switch (actions[actionIndex])
                     {
 
                         case ActionType.MoveRight:
@@ -428,13 +428,13 @@ public class GameEngine : MonoBehaviour
                             }
                     }
                     timeLeft = 2.0f;
-                    i++;
+                    actionIndex++;
                 }
             }
             else
             {
                 clearClick();
-                ok = false;
+                running = false;
             }
         }
     }
@@ -510,9 +510,9 @@ public class GameEngine : MonoBehaviour
 
     public void runClick()
     {
-        i = 0;
+        actionIndex = 0;
         timeLeft = 2.0f;
-        ok = true;
+        running = true;
     }
     public void clearClick()
     {
