@@ -29,8 +29,8 @@ public class GameEngine : MonoBehaviour
 
     public GameObject leadboardMenu;
     public GameObject scoreObj;
-    private Dictionary<CellType, Sprite> dictionary;
-    private Dictionary<CellType, GameObject> dictionaryObj;
+    private Dictionary<CellType, Sprite> cellSprites;
+    private Dictionary<CellType, GameObject> cellPrefabs;
 
     private List<ActionType> actions;
     private int actualRow, actualCol;
@@ -66,19 +66,19 @@ public class GameEngine : MonoBehaviour
         grid.Add(row6);
         grid.Add(row7);
         grid.Add(row8);
-        dictionary = new Dictionary<CellType, Sprite>();
-        dictionary.Add(CellType.FREE, normal);
-        dictionary.Add(CellType.SPIKES, spikes);
-        dictionary.Add(CellType.BROKEN, broken);
-        dictionary.Add(CellType.EXIT, exit);
-        dictionary.Add(CellType.WALLS, wall);
-        dictionary.Add(CellType.TRAP, trap);
+        cellSprites = new Dictionary<CellType, Sprite>();
+        cellSprites.Add(CellType.FREE, normal);
+        cellSprites.Add(CellType.SPIKES, spikes);
+        cellSprites.Add(CellType.BROKEN, broken);
+        cellSprites.Add(CellType.EXIT, exit);
+        cellSprites.Add(CellType.WALLS, wall);
+        cellSprites.Add(CellType.TRAP, trap);
 
-        dictionaryObj = new Dictionary<CellType, GameObject>();
-        dictionaryObj.Add(CellType.START, indiana);
-        dictionaryObj.Add(CellType.ENEMY_SNAKE, snake);
-        dictionaryObj.Add(CellType.ENEMY, skeleton);
-        dictionaryObj.Add(CellType.COIN, coin);
+        cellPrefabs = new Dictionary<CellType, GameObject>();
+        cellPrefabs.Add(CellType.START, indiana);
+        cellPrefabs.Add(CellType.ENEMY_SNAKE, snake);
+        cellPrefabs.Add(CellType.ENEMY, skeleton);
+        cellPrefabs.Add(CellType.COIN, coin);
         setMap();
     }
     private void setMap()
@@ -102,11 +102,11 @@ public class GameEngine : MonoBehaviour
         {
             for (int j = 1; j <= Static.mapColNumber; j++)
             {
-                grid[i - 1][j - 1].gameObject.GetComponent<SpriteRenderer>().sprite = dictionary.ContainsKey(map[i, j]) ? dictionary[map[i, j]] : dictionary[CellType.FREE];
+                grid[i - 1][j - 1].gameObject.GetComponent<SpriteRenderer>().sprite = cellSprites.ContainsKey(map[i, j]) ? cellSprites[map[i, j]] : cellSprites[CellType.FREE];
 
-                if (dictionaryObj.ContainsKey(map[i, j]))
+                if (cellPrefabs.ContainsKey(map[i, j]))
                 {
-                    GameObject g = Instantiate(dictionaryObj[map[i, j]]);
+                    GameObject g = Instantiate(cellPrefabs[map[i, j]]);
                     g.transform.position = grid[i - 1][j - 1].gameObject.transform.position;
                     objects[i, j] = g;
                 }
