@@ -464,9 +464,9 @@ public class GameEngine : MonoBehaviour
 
         for (int k = 0; k < 4; k++)
         {
-            int currentnewRow = i + rowOffset[k];
-            int currentnewCol = j + colOffset[k];
-            if (map[currentnewRow, currentnewCol] == CellType.ENEMY || map[currentnewRow, currentnewCol] == CellType.ENEMY_SNAKE)
+            int row = i + rowOffset[k];
+            int col = j + colOffset[k];
+            if (map[row, col] == CellType.ENEMY || map[row, col] == CellType.ENEMY_SNAKE)
             {
                 return true;
             }
