@@ -85,12 +85,11 @@ public class GameEngine : MonoBehaviour
     {
         for (int i = 1; i <= Static.mapRowNumber; i++)
         {
-            for (int j = 1; j <= Static.mapRowNumber; j++)
+            for (int j = 1; j <= Static.mapColNumber; j++)
             {
                 if (objects[i, j] != null)
                 {
-                    GameObject a = objects[i, j];
-                    Destroy(a);
+                    Destroy(objects[i, j]);
                     objects[i, j] = null;
                 }
             }
