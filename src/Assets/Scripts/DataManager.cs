@@ -16,7 +16,7 @@ public static class DataManager
         string indata = string.Empty;
         var httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
         httpWebRequest.AutomaticDecompression = DecompressionMethods.GZip;
-        using (var httpResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+        using (var httpResponse = httpWebRequest.GetResponse())
         {
             using (var stream = httpResponse.GetResponseStream())
             using (var reader = new System.IO.StreamReader(stream))
@@ -41,8 +41,7 @@ public static class DataManager
             data.Add("username", player.getUsername());
             data.Add("score", player.getScore().ToString());
 
-            var response = client.UploadValues(url, "POST", data);
-            var responseString = System.Text.Encoding.UTF8.GetString(response);
+            client.UploadValues(url, "POST", data);
         }
     }
 }
