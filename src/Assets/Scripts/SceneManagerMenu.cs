@@ -19,16 +19,16 @@ public class SceneManagerMenu : MonoBehaviour
     {
         names = nameObject.GetComponent<Text>();
         scores = scoresObject.GetComponent<Text>();
-        string n = string.Empty;
-        string m = string.Empty;
+        string nameLines = string.Empty;
+        string scoreLines = string.Empty;
         ScoreList scoreList = DataManager.getTopScores();
         for (int i = 0; i < scoreList.scores.Count; i++)
         {
-            n = n + (i + 1) + " " + scoreList.scores[i].username + "\n";
-            m = m + scoreList.scores[i].score + "\n";
+            nameLines = nameLines + (i + 1) + " " + scoreList.scores[i].username + "\n";
+            scoreLines = scoreLines + scoreList.scores[i].score + "\n";
         }
-        names.text = n;
-        scores.text = m;
+        names.text = nameLines;
+        scores.text = scoreLines;
     }
 
     // Update is called once per frame
